@@ -1039,7 +1039,7 @@ public sealed class DataBuilder : TypeModel
     /// Dispatches on the index from knownTypes; a key outside 0..8 matches no case and nothing is
     /// written.
     /// </summary>
-    protected internal override void Serialize(int key, object value, ProtoWriter writer)
+    protected override void Serialize(int key, object value, ProtoWriter writer)
     {
         switch (key)
         {
@@ -1058,7 +1058,7 @@ public sealed class DataBuilder : TypeModel
     /// <summary>
     /// Dispatches on the index from knownTypes; an unknown key returns null instead of throwing.
     /// </summary>
-    protected internal override object Deserialize(int key, object value, ProtoReader source)
+    protected override object Deserialize(int key, object value, ProtoReader source)
     {
         switch (key)
         {

@@ -1,0 +1,7 @@
+namespace Data
+{
+    public class Path
+    {
+        public byte[][] points;
+    }
+}
