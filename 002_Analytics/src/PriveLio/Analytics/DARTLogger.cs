@@ -87,13 +87,13 @@ namespace PriveLio.Analytics {
 		}
 
 		KeyValuePair<string, object[]> StageEndToClearInfo(string name, object[] prm) {
-			// Expects at least five params: two stage-name parts, playtime, score and success.
-			// Output order is playtime, score, stage, success.
+			// Expects five params as Profile logs them: two stage-name parts, success, playtime and
+			// score. Output order is playtime, score, stage, success.
 			var values = new object[4];
 			string stageName = prm[0] + "_" + prm[1];
-			string playtime = prm[2].ToString();
-			string score = prm[3].ToString();
-			string success = prm[4].ToString();
+			string playtime = prm[3].ToString();
+			string score = prm[4].ToString();
+			string success = prm[2].ToString();
 
 			values[0] = playtime;
 			values[1] = score;

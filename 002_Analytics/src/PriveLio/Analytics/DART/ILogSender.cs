@@ -1,0 +1,5 @@
+namespace PriveLio.Analytics.DART {
+	public interface ILogSender {
+		void SendLog(string URL, string param, bool writeQueue);
+	}
+}

@@ -1,0 +1,5 @@
+namespace PriveLio {
+	public static class Context {
+		public static FacebookContext Facebook;
+	}
+}
