@@ -91,7 +91,7 @@ public class AnalogTests
             Assert.Contains("GameAnalytics NewProgressionEvent Complete forest 3/b 120", output);
             Assert.DoesNotContain("Firebase LogEvent stage_begin", output);
             Assert.Contains("Firebase LogEvent stage_end v1=forest v2=3/b v3=1 v4=0 v5=120", output);
-            Assert.StartsWith("Flurry logEvent stage.begin", Line(output, "Flurry logEvent stage.begin"));
+            Assert.EndsWith(" v1=forest v2=3/b timed=False", Line(output, "Flurry logEvent stage.begin "));
             Assert.Contains("Crashlytics Log stage.end :  1=forest 2=3%2Fb 3=1 4=0 5=120", output);
         }
     }

@@ -106,8 +106,8 @@ public class DataBuilderTests
         Assert.All(records.records, Assert.NotNull);
 
         AssertLevel(NewLevel("level"), Load<Level>(Save(NewLevel("level"))));
-        Assert.Equal("pack", Load<Package>(Save(NewPackage("pack"))).name);
-        Assert.Equal(2, Load<Package>(Save(NewPackage("pack"))).levels.Length);
+        var package = Load<Package>(Save(NewPackage("pack")));
+        Assert.Equal(("pack", 2), (package.name, package.levels.Length));
         var stage = Load<Stage>(Save(new Stage { num = 8, key = "s", levels = new[] { NewLevel("s/1") } }));
         Assert.Equal((8, "s", "s/1"), (stage.num, stage.key, stage.levels[0].key));
         Assert.Equal(new[] { new byte[] { 9, 8 } }, Load<Data.Path>(Save(new Data.Path { points = new[] { new byte[] { 9, 8 } } })).points);
