@@ -148,6 +148,21 @@ public class AnalogTests
             Assert.Equal(new[] { "NewBusinessEventGooglePlay USD 199 Consumable gem_pack iap receipt signature" }, Handlers.ga);
             Assert.Contains("GameAnalytics NewBusinessEventGooglePlay USD 199 Consumable gem_pack iap receipt signature", console.Text);
         }
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        try
+        {
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            using (Handlers.Start())
+            {
+                Analog.LogEvent("UncleBill.Buy.GooglePlayStoreAPI", "gem_pack", "$1.99", true, "receipt", "signature");
+
+                Assert.Equal(new[] { "NewBusinessEventGooglePlay USD 199 Consumable gem_pack iap receipt signature" }, Handlers.ga);
+            }
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

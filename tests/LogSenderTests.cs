@@ -82,6 +82,12 @@ public class LogSenderTests : IDisposable
             Assert.Equal(97, QueueCount);
             Assert.StartsWith("q2|", PlayerPrefs.GetString("DWATTLogQueue"));
             Assert.Contains("DART REAL URL:" + DARTLogger.analyticsLogURL + " param:q0 writeQueue:True", console.Text);
+
+            // Two like entries are two logs: sending one keeps the other.
+            PlayerPrefs.SetString("DWATTLogQueue", "e=session|e=session|");
+            EngineHost.Step(1.0f);
+            EngineHost.Step(0.6f);
+            Assert.Equal("e=session|", PlayerPrefs.GetString("DWATTLogQueue"));
         }
     }
 

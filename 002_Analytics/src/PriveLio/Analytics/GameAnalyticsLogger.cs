@@ -87,7 +87,7 @@ namespace PriveLio.Analytics {
 			var price = prm[1].ToString();
 			bool isConsumable = (bool)prm[2];
 			// Price like "$1.99" gives 199 cents; text that does not parse as a decimal throws.
-			decimal priceValue = decimal.Parse(price.Replace("$", string.Empty));
+			decimal priceValue = decimal.Parse(price.Replace("$", string.Empty), System.Globalization.CultureInfo.InvariantCulture);
 			int dollorPenny = (int)(priceValue * 100);
 			var itemType = (isConsumable ? "Consumable" : "NonConsumable");
 			if (name == "UncleBill.Buy.GooglePlayStoreAPI") {

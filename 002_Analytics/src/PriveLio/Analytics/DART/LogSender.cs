@@ -97,8 +97,8 @@ namespace PriveLio.Analytics.DART {
 			string queue = PlayerPrefs.GetString("DWATTLogQueue");
 
 			if (queue != string.Empty) {
-				// Removes every copy of the same entry, not only the first.
-				string replace = queue.Replace(log + "|", string.Empty);
+				// Removes the first copy of the entry only; a like entry is another log.
+				string replace = queue.Remove(queue.IndexOf(log + "|"), log.Length + 1);
 				PlayerPrefs.SetString("DWATTLogQueue", replace);
 			}
 		}
