@@ -101,14 +101,14 @@ public sealed class DataBuilder : TypeModel
             }
         }
         {
-            var callback = obj.paths;
-            if (callback != null)
+            var array = obj.paths;
+            if (array != null)
             {
                 // Each path is written as its own field 3 entry; null elements are skipped, so an
                 // array with nulls reads back shorter and without gaps.
-                for (int i = 0; i < callback.Length; ++i)
+                for (int i = 0; i < array.Length; ++i)
                 {
-                    var tmp = callback[i];
+                    var tmp = array[i];
                     if (tmp == null) continue;
                     ProtoWriter.WriteFieldHeader(3, WireType.String, writer);
                     var token = ProtoWriter.StartSubItem(tmp, writer);
@@ -240,7 +240,7 @@ public sealed class DataBuilder : TypeModel
                     // TryReadFieldHeader consumes the next header only when it matches.
                     var oldValue = obj.paths;
                     List<Data.Path> newValue = new List<Data.Path>();
-                    int diff = reader.FieldNumber;
+                    int fieldNumber = reader.FieldNumber;
                     do
                     {
                         var token = ProtoReader.StartSubItem(reader);
@@ -248,15 +248,15 @@ public sealed class DataBuilder : TypeModel
                         ProtoReader.EndSubItem(token, reader);
                         newValue.Add(item);
                     }
-                    while (reader.TryReadFieldHeader(diff));
+                    while (reader.TryReadFieldHeader(fieldNumber));
                     // New items are appended after any existing ones instead of replacing them.
                     // For example, an object already holding 2 paths that reads 3 more ends up
                     // with an array of 5.
-                    int usedLength, oldLength = oldValue == null ? 0 : oldValue.Length;
+                    int oldLength = oldValue == null ? 0 : oldValue.Length;
                     Data.Path[] merged = new Data.Path[oldLength + newValue.Count];
                     if (oldLength != 0) oldValue.CopyTo(merged, 0);
-                    newValue.CopyTo(merged, usedLength = oldLength);
-                    if ((merged != null)) obj.paths = merged;
+                    newValue.CopyTo(merged, oldLength);
+                    obj.paths = merged;
                 }
                 break;
             case 4:
@@ -348,12 +348,12 @@ public sealed class DataBuilder : TypeModel
     {
         if (obj.GetType() != typeof(Data.LevelRecords)) ThrowUnexpectedSubtype(typeof(Data.LevelRecords), obj.GetType());
         {
-            var callback = obj.records;
-            if (callback != null)
+            var array = obj.records;
+            if (array != null)
             {
-                for (int i = 0; i < callback.Length; ++i)
+                for (int i = 0; i < array.Length; ++i)
                 {
-                    var tmp = callback[i];
+                    var tmp = array[i];
                     if (tmp == null) continue;
                     ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                     var token = ProtoWriter.StartSubItem(tmp, writer);
@@ -382,7 +382,7 @@ public sealed class DataBuilder : TypeModel
                     if (obj == null) ProtoReader.NoteObject(obj = new Data.LevelRecords(), reader);
                     var oldValue = obj.records;
                     List<Data.LevelRecords.Record> newValue = new List<Data.LevelRecords.Record>();
-                    int diff = reader.FieldNumber;
+                    int fieldNumber = reader.FieldNumber;
                     do
                     {
                         var token = ProtoReader.StartSubItem(reader);
@@ -390,14 +390,14 @@ public sealed class DataBuilder : TypeModel
                         ProtoReader.EndSubItem(token, reader);
                         newValue.Add(item);
                     }
-                    while (reader.TryReadFieldHeader(diff));
+                    while (reader.TryReadFieldHeader(fieldNumber));
                     // As with the other repeated fields, records read here are appended to any
                     // array the object already has.
-                    int usedLength, oldLength = oldValue == null ? 0 : oldValue.Length;
+                    int oldLength = oldValue == null ? 0 : oldValue.Length;
                     Data.LevelRecords.Record[] merged = new Data.LevelRecords.Record[oldLength + newValue.Count];
                     if (oldLength != 0) oldValue.CopyTo(merged, 0);
-                    newValue.CopyTo(merged, usedLength = oldLength);
-                    if ((merged != null)) obj.records = merged;
+                    newValue.CopyTo(merged, oldLength);
+                    obj.records = merged;
                 }
                 break;
             case 100:
@@ -506,12 +506,12 @@ public sealed class DataBuilder : TypeModel
             }
         }
         {
-            var callback = obj.levels;
-            if (callback != null)
+            var array = obj.levels;
+            if (array != null)
             {
-                for (int i = 0; i < callback.Length; ++i)
+                for (int i = 0; i < array.Length; ++i)
                 {
-                    var tmp = callback[i];
+                    var tmp = array[i];
                     if (tmp == null) continue;
                     ProtoWriter.WriteFieldHeader(10, WireType.String, writer);
                     var token = ProtoWriter.StartSubItem(tmp, writer);
@@ -615,7 +615,7 @@ public sealed class DataBuilder : TypeModel
                     if (obj == null) ProtoReader.NoteObject(obj = new Data.Package(), reader);
                     var oldValue = obj.levels;
                     List<Data.Level> newValue = new List<Data.Level>();
-                    int diff = reader.FieldNumber;
+                    int fieldNumber = reader.FieldNumber;
                     do
                     {
                         var token = ProtoReader.StartSubItem(reader);
@@ -623,12 +623,12 @@ public sealed class DataBuilder : TypeModel
                         ProtoReader.EndSubItem(token, reader);
                         newValue.Add(item);
                     }
-                    while (reader.TryReadFieldHeader(diff));
-                    int usedLength, oldLength = oldValue == null ? 0 : oldValue.Length;
+                    while (reader.TryReadFieldHeader(fieldNumber));
+                    int oldLength = oldValue == null ? 0 : oldValue.Length;
                     Data.Level[] merged = new Data.Level[oldLength + newValue.Count];
                     if (oldLength != 0) oldValue.CopyTo(merged, 0);
-                    newValue.CopyTo(merged, usedLength = oldLength);
-                    if ((merged != null)) obj.levels = merged;
+                    newValue.CopyTo(merged, oldLength);
+                    obj.levels = merged;
                 }
                 break;
             case 11:
@@ -673,12 +673,12 @@ public sealed class DataBuilder : TypeModel
     {
         if (obj.GetType() != typeof(Data.Path)) ThrowUnexpectedSubtype(typeof(Data.Path), obj.GetType());
         {
-            var callback = obj.points;
-            if (callback != null)
+            var array = obj.points;
+            if (array != null)
             {
-                for (int i = 0; i < callback.Length; ++i)
+                for (int i = 0; i < array.Length; ++i)
                 {
-                    var tmp = callback[i];
+                    var tmp = array[i];
                     if (tmp == null) continue;
                     ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                     ProtoWriter.WriteBytes(tmp, writer);
@@ -697,21 +697,21 @@ public sealed class DataBuilder : TypeModel
                     if (obj == null) ProtoReader.NoteObject(obj = new Data.Path(), reader);
                     var oldValue = obj.points;
                     List<byte[]> newValue = new List<byte[]>();
-                    int diff = reader.FieldNumber;
+                    int fieldNumber = reader.FieldNumber;
                     do
                     {
                         // AppendBytes with null allocates a fresh array for each point, so
                         // elements do not share storage.
                         newValue.Add(ProtoReader.AppendBytes(null, reader));
                     }
-                    while (reader.TryReadFieldHeader(diff));
+                    while (reader.TryReadFieldHeader(fieldNumber));
                     // Points read are appended after existing ones; an object holding 4 points
                     // that reads 2 ends up with 6.
-                    int usedLength, oldLength = oldValue == null ? 0 : oldValue.Length;
+                    int oldLength = oldValue == null ? 0 : oldValue.Length;
                     byte[][] merged = new byte[oldLength + newValue.Count][];
                     if (oldLength != 0) oldValue.CopyTo(merged, 0);
-                    newValue.CopyTo(merged, usedLength = oldLength);
-                    if ((merged != null)) obj.points = merged;
+                    newValue.CopyTo(merged, oldLength);
+                    obj.points = merged;
                 }
                 break;
             default:
@@ -739,12 +739,12 @@ public sealed class DataBuilder : TypeModel
             }
         }
         {
-            var callback = obj.packageTables;
-            if (callback != null)
+            var array = obj.packageTables;
+            if (array != null)
             {
-                for (int i = 0; i < callback.Length; ++i)
+                for (int i = 0; i < array.Length; ++i)
                 {
-                    var tmp = callback[i];
+                    var tmp = array[i];
                     if (tmp == null) continue;
                     ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
                     var token = ProtoWriter.StartSubItem(tmp, writer);
@@ -756,12 +756,12 @@ public sealed class DataBuilder : TypeModel
         {
             // editorLevels holds Package objects, written with the Package writer like
             // packageTables but under field 6.
-            var callback = obj.editorLevels;
-            if (callback != null)
+            var array = obj.editorLevels;
+            if (array != null)
             {
-                for (int i = 0; i < callback.Length; ++i)
+                for (int i = 0; i < array.Length; ++i)
                 {
-                    var tmp = callback[i];
+                    var tmp = array[i];
                     if (tmp == null) continue;
                     ProtoWriter.WriteFieldHeader(6, WireType.String, writer);
                     var token = ProtoWriter.StartSubItem(tmp, writer);
@@ -772,12 +772,12 @@ public sealed class DataBuilder : TypeModel
         }
         {
             // tutorialLevels are bare Level objects, not wrapped in a Package.
-            var callback = obj.tutorialLevels;
-            if (callback != null)
+            var array = obj.tutorialLevels;
+            if (array != null)
             {
-                for (int i = 0; i < callback.Length; ++i)
+                for (int i = 0; i < array.Length; ++i)
                 {
-                    var tmp = callback[i];
+                    var tmp = array[i];
                     if (tmp == null) continue;
                     ProtoWriter.WriteFieldHeader(7, WireType.String, writer);
                     var token = ProtoWriter.StartSubItem(tmp, writer);
@@ -787,12 +787,12 @@ public sealed class DataBuilder : TypeModel
             }
         }
         {
-            var callback = obj.dailyPuzzleStages;
-            if (callback != null)
+            var array = obj.dailyPuzzleStages;
+            if (array != null)
             {
-                for (int i = 0; i < callback.Length; ++i)
+                for (int i = 0; i < array.Length; ++i)
                 {
-                    var tmp = callback[i];
+                    var tmp = array[i];
                     if (tmp == null) continue;
                     ProtoWriter.WriteFieldHeader(8, WireType.String, writer);
                     var token = ProtoWriter.StartSubItem(tmp, writer);
@@ -832,7 +832,7 @@ public sealed class DataBuilder : TypeModel
                     if (obj == null) ProtoReader.NoteObject(obj = new Data.Root(), reader);
                     var oldValue = obj.packageTables;
                     List<Data.Package> newValue = new List<Data.Package>();
-                    int diff = reader.FieldNumber;
+                    int fieldNumber = reader.FieldNumber;
                     do
                     {
                         var token = ProtoReader.StartSubItem(reader);
@@ -840,12 +840,12 @@ public sealed class DataBuilder : TypeModel
                         ProtoReader.EndSubItem(token, reader);
                         newValue.Add(item);
                     }
-                    while (reader.TryReadFieldHeader(diff));
-                    int usedLength, oldLength = oldValue == null ? 0 : oldValue.Length;
+                    while (reader.TryReadFieldHeader(fieldNumber));
+                    int oldLength = oldValue == null ? 0 : oldValue.Length;
                     Data.Package[] merged = new Data.Package[oldLength + newValue.Count];
                     if (oldLength != 0) oldValue.CopyTo(merged, 0);
-                    newValue.CopyTo(merged, usedLength = oldLength);
-                    if ((merged != null)) obj.packageTables = merged;
+                    newValue.CopyTo(merged, oldLength);
+                    obj.packageTables = merged;
                 }
                 break;
             case 6:
@@ -853,7 +853,7 @@ public sealed class DataBuilder : TypeModel
                     if (obj == null) ProtoReader.NoteObject(obj = new Data.Root(), reader);
                     var oldValue = obj.editorLevels;
                     List<Data.Package> newValue = new List<Data.Package>();
-                    int diff = reader.FieldNumber;
+                    int fieldNumber = reader.FieldNumber;
                     do
                     {
                         var token = ProtoReader.StartSubItem(reader);
@@ -861,12 +861,12 @@ public sealed class DataBuilder : TypeModel
                         ProtoReader.EndSubItem(token, reader);
                         newValue.Add(item);
                     }
-                    while (reader.TryReadFieldHeader(diff));
-                    int usedLength, oldLength = oldValue == null ? 0 : oldValue.Length;
+                    while (reader.TryReadFieldHeader(fieldNumber));
+                    int oldLength = oldValue == null ? 0 : oldValue.Length;
                     Data.Package[] merged = new Data.Package[oldLength + newValue.Count];
                     if (oldLength != 0) oldValue.CopyTo(merged, 0);
-                    newValue.CopyTo(merged, usedLength = oldLength);
-                    if ((merged != null)) obj.editorLevels = merged;
+                    newValue.CopyTo(merged, oldLength);
+                    obj.editorLevels = merged;
                 }
                 break;
             case 7:
@@ -874,7 +874,7 @@ public sealed class DataBuilder : TypeModel
                     if (obj == null) ProtoReader.NoteObject(obj = new Data.Root(), reader);
                     var oldValue = obj.tutorialLevels;
                     List<Data.Level> newValue = new List<Data.Level>();
-                    int diff = reader.FieldNumber;
+                    int fieldNumber = reader.FieldNumber;
                     do
                     {
                         var token = ProtoReader.StartSubItem(reader);
@@ -882,12 +882,12 @@ public sealed class DataBuilder : TypeModel
                         ProtoReader.EndSubItem(token, reader);
                         newValue.Add(item);
                     }
-                    while (reader.TryReadFieldHeader(diff));
-                    int usedLength, oldLength = oldValue == null ? 0 : oldValue.Length;
+                    while (reader.TryReadFieldHeader(fieldNumber));
+                    int oldLength = oldValue == null ? 0 : oldValue.Length;
                     Data.Level[] merged = new Data.Level[oldLength + newValue.Count];
                     if (oldLength != 0) oldValue.CopyTo(merged, 0);
-                    newValue.CopyTo(merged, usedLength = oldLength);
-                    if ((merged != null)) obj.tutorialLevels = merged;
+                    newValue.CopyTo(merged, oldLength);
+                    obj.tutorialLevels = merged;
                 }
                 break;
             case 8:
@@ -895,7 +895,7 @@ public sealed class DataBuilder : TypeModel
                     if (obj == null) ProtoReader.NoteObject(obj = new Data.Root(), reader);
                     var oldValue = obj.dailyPuzzleStages;
                     List<Data.Stage> newValue = new List<Data.Stage>();
-                    int diff = reader.FieldNumber;
+                    int fieldNumber = reader.FieldNumber;
                     do
                     {
                         var token = ProtoReader.StartSubItem(reader);
@@ -903,12 +903,12 @@ public sealed class DataBuilder : TypeModel
                         ProtoReader.EndSubItem(token, reader);
                         newValue.Add(item);
                     }
-                    while (reader.TryReadFieldHeader(diff));
-                    int usedLength, oldLength = oldValue == null ? 0 : oldValue.Length;
+                    while (reader.TryReadFieldHeader(fieldNumber));
+                    int oldLength = oldValue == null ? 0 : oldValue.Length;
                     Data.Stage[] merged = new Data.Stage[oldLength + newValue.Count];
                     if (oldLength != 0) oldValue.CopyTo(merged, 0);
-                    newValue.CopyTo(merged, usedLength = oldLength);
-                    if ((merged != null)) obj.dailyPuzzleStages = merged;
+                    newValue.CopyTo(merged, oldLength);
+                    obj.dailyPuzzleStages = merged;
                 }
                 break;
             default:
@@ -935,12 +935,12 @@ public sealed class DataBuilder : TypeModel
             }
         }
         {
-            var callback = obj.levels;
-            if (callback != null)
+            var array = obj.levels;
+            if (array != null)
             {
-                for (int i = 0; i < callback.Length; ++i)
+                for (int i = 0; i < array.Length; ++i)
                 {
-                    var tmp = callback[i];
+                    var tmp = array[i];
                     if (tmp == null) continue;
                     ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
                     var token = ProtoWriter.StartSubItem(tmp, writer);
@@ -973,7 +973,7 @@ public sealed class DataBuilder : TypeModel
                     if (obj == null) ProtoReader.NoteObject(obj = new Data.Stage(), reader);
                     var oldValue = obj.levels;
                     List<Data.Level> newValue = new List<Data.Level>();
-                    int diff = reader.FieldNumber;
+                    int fieldNumber = reader.FieldNumber;
                     do
                     {
                         var token = ProtoReader.StartSubItem(reader);
@@ -981,13 +981,13 @@ public sealed class DataBuilder : TypeModel
                         ProtoReader.EndSubItem(token, reader);
                         newValue.Add(item);
                     }
-                    while (reader.TryReadFieldHeader(diff));
+                    while (reader.TryReadFieldHeader(fieldNumber));
                     // Levels read for a stage are appended to any the stage already holds.
-                    int usedLength, oldLength = oldValue == null ? 0 : oldValue.Length;
+                    int oldLength = oldValue == null ? 0 : oldValue.Length;
                     Data.Level[] merged = new Data.Level[oldLength + newValue.Count];
                     if (oldLength != 0) oldValue.CopyTo(merged, 0);
-                    newValue.CopyTo(merged, usedLength = oldLength);
-                    if ((merged != null)) obj.levels = merged;
+                    newValue.CopyTo(merged, oldLength);
+                    obj.levels = merged;
                 }
                 break;
             case 100:
