@@ -63,7 +63,7 @@ namespace PriveLio.Analytics {
 				query += string.Format("&v{0}={1}", i + 1, ps[i] == null ? string.Empty : UnityEngine.WWW.EscapeURL(ps[i].ToString()));
 			}
 			// Only "session" events are queued when offline.
-			bool writeQueue = eventName == "session" ? true : false;
+			bool writeQueue = eventName == "session";
 
 			sender.SendLog(analyticsLogURL, query, writeQueue);
 		}

@@ -31,7 +31,7 @@ namespace PriveLio.Analytics
 		protected override void OnSetProperty(string propertyId, object val) {
 			if (propertyId == "aid") {
 				FlurryHelper.setUserID(val.ToString());
-			}else if(propertyWhiteList.Contains(propertyId) == true){
+			}else if(propertyWhiteList.Contains(propertyId)){
 				propDic[propertyId] = val.ToString();
 			}
 		}

@@ -30,7 +30,7 @@ namespace PriveLio.Analytics.DART {
 
 					if (logQueue != null) {
 						if (logQueue != string.Empty) {
-							if (logQueue[0].ToString() == "|") {
+							if (logQueue[0] == '|') {
 								logQueue = logQueue.Remove(0, 1);
 							}
 						}
@@ -68,7 +68,7 @@ namespace PriveLio.Analytics.DART {
 							// that finds the network gone is queued again.
 							DeleteLogQueue(log);
 
-							TaskManager.StartCoroutine(CoSendLog("http://a.privelio.com/", log, true));
+							TaskManager.StartCoroutine(CoSendLog(DARTLogger.analyticsLogURL, log, true));
 						}
 					}
 				}
